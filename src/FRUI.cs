@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class FRUI : MonoBehaviour
+{
+    public GameObject startGamePanel, startRoguelikePanel, achievementsPanel, IAPPanel, helpPanel, populationPanel, staticsPanel, aboutPanel, settingsPanel, gameOverPanel, renameNamePanel, deepSleepPanel, waitForConnectionPanel, purchaseFailedPanel, thanksForPurchasePanel, loadingPanel, removeAdsButton, alreadyPurchasedButtonAds;
+    public Toggle soundsToggle, notificationToggle;
+    public Text specie, age, stage, weight, favoriteFood, popolutationText;
+    public PetAndWorldAnimation petAndWorld;
+}
