@@ -563,9 +563,9 @@ public class UIManager : MonoBehaviour
 
         bool isInteractable = false;
 
-        // Only the normal state enables the footer; any other action state locks all buttons, the
+        // Only the idle state enables the footer; any other action state locks all buttons, the
         // name button included.
-        if (_pet.state == Pet.enState.normal)
+        if (_pet.state == Pet.enState.idle)
         {
             isInteractable = true;
         }
