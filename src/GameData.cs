@@ -151,9 +151,9 @@ public class GameData : MonoBehaviour
             PlayerPrefs.SetInt("stinkOnScreenTimeCounter", pet.stinkOnScreenTimeCounter);
             PlayerPrefs.SetInt("ageTimeCounter", pet.ageTimeCounter);
 
-            // Only sleeping survives a save; any action in progress is stored as idle so a reload
-            // never resumes mid-action.
-            if (pet.state == Pet.enState.sleeping)
+            // Only sleeping and dead survive a save; any action in progress is stored as idle so a
+            // reload never resumes mid-action.
+            if (pet.state == Pet.enState.sleeping || pet.state == Pet.enState.dead)
             {
                 PlayerPrefs.SetInt("state", (int)pet.state);
             } else
@@ -292,8 +292,8 @@ public class GameData : MonoBehaviour
         notiId = PlayerPrefs.GetInt("notiId");
         if (notiId > 0)
         {
-            // Cancels ids 1 to notiId-1; the reset to 0 below makes the next reminder reuse id 1.
-            for (int i = 1; i < notiId; i++)
+            // Cancels ids 1 to notiId; the reset to 0 below makes the next reminder reuse id 1.
+            for (int i = 1; i <= notiId; i++)
             {
                 AndroidNotifications.cancelNotification(i);
             }
@@ -402,6 +402,12 @@ public class GameData : MonoBehaviour
 
     public void PredictiveCoroutineStates()
     {
+        // In deep sleep the reminders that EnterDeepSleepMode planned are kept.
+        if (PlayerPrefs.GetInt("inDeepSleep") == 1)
+        {
+            return;
+        }
+
         CancelAllNotifications();
 
         // No reminders when they are turned off, in deep sleep, or when the pet is already

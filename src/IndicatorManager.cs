@@ -116,10 +116,13 @@ public class IndicatorManager : MonoBehaviour {
             return;
         }
 
-        // The sickness icon is only ever turned on here, never off.
         if (_pet.sick == 1 && !sicknessIndicator.activeSelf)
         {
             sicknessIndicator.SetActive(true);
+        }
+        else if (_pet.sick == 0 && sicknessIndicator.activeSelf)
+        {
+            sicknessIndicator.SetActive(false);
         }
 
         if (_pet.weightAlert == 1 && !weightIndicator.activeSelf)

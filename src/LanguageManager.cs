@@ -116,7 +116,7 @@ public class LanguageManager : MonoBehaviour {
     {
         { "I need you to wake me up!", "I’ve been sleeping all day", "I’ve been sleeping for two days now", "Do not leave me dreaming forever", "I'm in bad mood!", "I'll eat witnesses", "I'm hungry!", "Feed me, please", "I'm sick and feel bad!", "I need you" },
         { "¡Necesito que me despiertes!", "He dormido todo el día", "He dormido dos días seguidos", "No me dejes dormido para siempre", "¡Estoy de mal humor!", "Empezaré a comer testigos", "Tengo hambre", "Dame de comer por favor", "Estoy enfermo y me siento mal", "Te necesito" },
-        { "Réveille-moi", "J'ai dormi toute la journée", "J'ai dormi deux jours consécutifs", "Ne me laisse pas endormi pour toujours", "Je suis en colère!", "Je vais manger des témoins", "J'ai faim", "Donne-moi à manger, je t'en prie", "Je suis malade et je me sens mal", "J'ai besoi de toi" }
+        { "Réveille-moi", "J'ai dormi toute la journée", "J'ai dormi deux jours consécutifs", "Ne me laisse pas endormi pour toujours", "Je suis en colère!", "Je vais manger des témoins", "J'ai faim", "Donne-moi à manger, je t'en prie", "Je suis malade et je me sens mal", "J'ai besoin de toi" }
     };
 
     private int langIndex;
@@ -196,9 +196,6 @@ public class LanguageManager : MonoBehaviour {
 
                 #endregion
                 #region tercera linea
-                // An English system language gets " CENTURIES", while the default branch below
-                // uses " YEARS". Devices set to English and devices set to other languages
-                // therefore show different unit text.
                 stringAges = " CENTURIES";
 
                 #endregion
@@ -403,7 +400,7 @@ public class LanguageManager : MonoBehaviour {
 
                 #endregion
                 #region tercera linea
-                stringAges = " YEARS";
+                stringAges = " CENTURIES";
 
                 #endregion
                 break;

@@ -130,6 +130,8 @@ public class Pet : MonoBehaviour {
 
     public void StartLiving ()
     {
+        // Only one living loop runs at a time.
+        StopAllCoroutines();
         StartCoroutine(InitLivingCoroutines());
     }
 
@@ -297,8 +299,7 @@ public class Pet : MonoBehaviour {
     }
 
     /// <summary>
-    /// With a 10-second period, a replay step of 10 checks every step, and an angry pet loses 10
-    /// population per step.
+    /// With a 10-second period, an angry pet loses 1 population per period, live or in the replay.
     /// </summary>
     public void EatPopulationLogic(int blockTime)
     {
@@ -314,21 +315,21 @@ public class Pet : MonoBehaviour {
                 {
                     case enStage.Baby:
 
-                        AddPopulation(-blockTime);
+                        AddPopulation(-1);
 
                          break;
                     case enStage.Adolescence:
 
-                        AddPopulation(-blockTime);
+                        AddPopulation(-1);
                         break;
                     case enStage.Adulthood:
 
-                        AddPopulation(-blockTime); 
+                        AddPopulation(-1); 
                         break;
                 }
             }else if (moodState == enMoodState.exited)
             {
-                AddPopulation(1 * blockTime);
+                AddPopulation(1);
             }
 
             eatPopulationTimeCounter = 0;

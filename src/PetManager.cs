@@ -80,6 +80,7 @@ public class PetManager : MonoBehaviour {
         }
         EnablePetByState(true);
         pet.CheckWeight();
+        pet.CheckPopulation();
         uiManager.HomeScreen();
         uiManager.UpdateName();
         uiManager.KeepSleepButtonActive();

@@ -141,7 +141,7 @@ public class UIManager : MonoBehaviour
         RefreshUI();
 
         // The Android back key arrives as Escape: it quits from the home screen, otherwise it
-        // returns to the clean screen.
+        // returns to the clean screen, which is home.
         if (Input.GetKeyDown(KeyCode.Escape))
         {
             if (inHomeScreen)
@@ -151,6 +151,7 @@ public class UIManager : MonoBehaviour
             else
             {
                 CleanScreen();
+                inHomeScreen = true;
             }
         }
 
@@ -635,6 +636,8 @@ public class UIManager : MonoBehaviour
 
     public void RefreshInfoPanel()
     {
+        // The stage and favourite food are read again, as they change after Awake.
+        language.SelectLanguage();
         language.specie.text = language.stringSpecie + _pet.specie.ToString().ToUpper();
         language.age.text = language.stringAge + _pet.age.ToString() + language.stringAges;
         language.weight.text = language.stringWeight + _pet.weight.ToString() + " T";
