@@ -12,6 +12,7 @@ public static class Program
         PlayerPrefs.file = args.Length > 0 ? args[0] : "game.prefs";
         MainScene scene = MainScene.Build();
         Engine.Load();
+        Engine.Frame();
         Console.Write(scene.Screen());
 
         string line;
