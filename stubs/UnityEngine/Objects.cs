@@ -174,11 +174,6 @@ namespace UnityEngine
 
         public Vector3 localPosition;
 
-        public int childCount
-        {
-            get { return children.Count; }
-        }
-
         public Transform GetChild(int index)
         {
             return children[index];
