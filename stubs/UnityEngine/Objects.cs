@@ -21,7 +21,7 @@ namespace UnityEngine
             }
             Component component = (Component)obj;
             component.gameObject.components.Remove(component);
-            Engine.StopRoutines(component as MonoBehaviour);
+            Engine.Destroyed(component);
         }
 
         public static void DontDestroyOnLoad(Object target)
@@ -139,7 +139,7 @@ namespace UnityEngine
             foreach (Transform child in transform.children.ToArray()) child.gameObject.Remove();
             if (transform.parent != null) transform.parent.children.Remove(transform);
             Engine.objects.Remove(this);
-            foreach (Component component in components) Engine.StopRoutines(component as MonoBehaviour);
+            foreach (Component component in components) Engine.Destroyed(component);
             components.Clear();
         }
     }
