@@ -37,7 +37,7 @@ public class MainScene
     public GameObject menu;
 
     readonly List<GameObject> shownAndHidden = new List<GameObject>();
-    readonly List<Behaviour> partsShownAndHidden = new List<Behaviour>();
+    readonly List<Image> framesShownAndHidden = new List<Image>();
     readonly List<Text> texts = new List<Text>();
     readonly Dictionary<string, KeyValuePair<Func<GameObject>, Action<string>>> buttons = new Dictionary<string, KeyValuePair<Func<GameObject>, Action<string>>>();
 
@@ -141,19 +141,21 @@ public class MainScene
             Object value = typeof(Component).IsAssignableFrom(type) || type == typeof(GameObject) ? Part(field.Name, type) : (Object)Activator.CreateInstance(type);
             value.name = field.Name;
             field.SetValue(owner, value);
-            Behaviour part = value as Behaviour;
-            if (Array.IndexOf(startHidden, field.Name) >= 0)
+            if (Array.IndexOf(startHidden, field.Name) >= 0 && value is Image)
             {
-                if (part is Image) part.enabled = false;
-                else part.gameObject.SetActive(false);
-                partsShownAndHidden.Add(part);
+                ((Image)value).enabled = false;
+                framesShownAndHidden.Add((Image)value);
+            }
+            else if (Array.IndexOf(startHidden, field.Name) >= 0)
+            {
+                ((Component)value).gameObject.SetActive(false);
             }
             else if (value is GameObject && Array.IndexOf(startShown, field.Name) < 0)
             {
                 ((GameObject)value).SetActive(false);
                 shownAndHidden.Add((GameObject)value);
             }
-            if (value is Text && !partsShownAndHidden.Contains(part)) texts.Add((Text)value);
+            if (value is Text) texts.Add((Text)value);
         }
         return owner;
     }
@@ -274,19 +276,15 @@ public class MainScene
         {
             if (gameObject.activeInHierarchy) shown.Add(gameObject.name);
         }
-        foreach (Behaviour part in partsShownAndHidden)
+        foreach (Image frame in framesShownAndHidden)
         {
-            if (part.enabled && part.gameObject.activeInHierarchy && part is Image) shown.Add(part.name);
+            if (frame.enabled && frame.gameObject.activeInHierarchy) shown.Add(frame.name);
         }
         view.Append("shown: ").Append(string.Join(", ", shown)).Append('\n');
         List<string> shownTexts = new List<string>();
         foreach (Text text in texts)
         {
             if (text.gameObject.activeInHierarchy && !string.IsNullOrEmpty(text.text)) shownTexts.Add(text.name + " \"" + text.text + "\"");
-        }
-        foreach (Behaviour part in partsShownAndHidden)
-        {
-            if (part.gameObject.activeInHierarchy && part is Text) shownTexts.Add(part.name + " \"" + ((Text)part).text + "\"");
         }
         view.Append("texts: ").Append(string.Join(", ", shownTexts)).Append('\n');
         List<string> footer = new List<string>();
