@@ -293,6 +293,8 @@ public class MainScene
             if (IsPressable(name)) footer.Add(name);
         }
         view.Append("footer: ").Append(string.Join(" ", footer)).Append(" | banner ").Append(BannerView.current != null && BannerView.current.isShown ? "shown" : "hidden").Append('\n');
+        if (language.settingsPanel.activeInHierarchy) view.Append("sounds ").Append(language.soundsToggle.isOn ? "on" : "off").Append(" | notifications ").Append(language.notificationToggle.isOn ? "on" : "off").Append('\n');
+        if (language.populationPanel.activeInHierarchy) view.Append("world animation ").Append(language.petAndWorld.petAndWorldAnimation.playing).Append('\n');
         view.Append("reminders:");
         foreach (Notification reminder in AndroidNotifications.scheduled.Values)
         {

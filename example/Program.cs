@@ -1,6 +1,6 @@
 // The host's start: loads the main scene (PlayerPrefs in the file named on the command line, else
 // game.prefs in the working folder), then reads lines, each a button to press or one of: wait N,
-// back, pause, resume, quit, help. After each line it prints the screen.
+// back, pause, resume, quit, ? (lists the buttons). After each line it prints the screen.
 using System;
 using System.Globalization;
 using UnityEngine;
@@ -43,8 +43,8 @@ public static class Program
                 case "quit":
                     Application.Quit();
                     break;
-                case "help":
-                    Console.WriteLine("buttons: " + string.Join(" ", scene.ButtonNames) + "\nalso: wait N, back, pause, resume, quit, help");
+                case "?":
+                    Console.WriteLine("buttons: " + string.Join(" ", scene.ButtonNames) + "\nalso: wait N, back, pause, resume, quit, ?");
                     continue;
                 default:
                     if (!scene.Press(words[0], argument)) Console.WriteLine("(" + words[0] + " is not on screen)");
