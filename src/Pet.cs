@@ -464,7 +464,7 @@ public class Pet : MonoBehaviour {
 
     public void ResetAllTimeCounter ()
     {
-        hungerTimeCouter = energyTimeCounter = healthTimeCounter = poopOnScreenTimeCounter = ageTimeCounter = stinkOnScreenTimeCounter = 0;
+        hungerTimeCouter = energyTimeCounter = healthTimeCounter = poopOnScreenTimeCounter = ageTimeCounter = stinkOnScreenTimeCounter = eatPopulationTimeCounter = 0;
     }
 
     public void StopAllPetCoroutines ()

@@ -152,6 +152,9 @@ public class UIManager : MonoBehaviour
             {
                 CleanScreen();
                 inHomeScreen = true;
+                // The footer comes back unless the start or game-over panel, which keep their
+                // own buttons, still hides it.
+                footerButtons.SetActive(!language.startGamePanel.activeSelf && !language.gameOverPanel.activeSelf);
             }
         }
 

@@ -373,4 +373,23 @@ public class JobTests
         Engine.Frame();
         Assert.True(Engine.hasQuit);
     }
+
+    [Fact]
+    public void BackGivesTheFooterBackUnlessTheStartOrGameOverPanelStays()
+    {
+        MainScene scene = Play.Hatched();
+        scene.Press("inventory");
+        scene.Press("removeads");
+        Engine.PressKey(KeyCode.Escape);
+        Engine.Frame();
+        Assert.True(scene.ui.footerButtons.activeSelf);
+        Assert.True(scene.IsPressable("food"));
+
+        scene.pet.population = 0;
+        Engine.Run(1);
+        Engine.PressKey(KeyCode.Escape);
+        Engine.Frame();
+        Assert.True(scene.language.gameOverPanel.activeSelf);
+        Assert.False(scene.ui.footerButtons.activeSelf);
+    }
 }
