@@ -201,8 +201,7 @@ public class GameData : MonoBehaviour
                 currentDate = DateTime.Now;
                 // Example: closed for 3600 seconds gives _totalSecond 3600, which the recovery
                 // pass below replays as 361 steps of 10 seconds.
-                long temp = Convert.ToInt64(PlayerPrefs.GetString("timeLapseOff"));
-                DateTime oldDate = DateTime.FromBinary(temp);
+                DateTime oldDate = DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString("timeLapseOff")));
                 TimeSpan timeDifference = currentDate.Subtract(oldDate);
                 _totalSecond = timeDifference.TotalSeconds;
 
@@ -267,7 +266,7 @@ public class GameData : MonoBehaviour
             builder.setTicker(alertAction)
                 .setDefaults(-1)
                 .setAlertOnlyOnce(true)
-                .setDelay((long)(seconds * 1000))
+                .setDelay(seconds * 1000)
                 .setRepeating(false)
                 .setAutoCancel(false)
                 .setInterval(0)
@@ -426,8 +425,8 @@ public class GameData : MonoBehaviour
 
         int i = 0;
 
-        bool hungerNotSetted = false;
-        bool sicknesNotSetted = false;
+        bool hungerNotificationSet = false;
+        bool sicknessNotificationSet = false;
 
         hasPredictiveCoroutinesEnded = false;
         
@@ -448,16 +447,16 @@ public class GameData : MonoBehaviour
 
             // Each flag makes its reminder be scheduled only once, at the first step that reaches
             // the condition.
-            if(petClone.hungerBar <= 10 && !hungerNotSetted)
+            if(petClone.hungerBar <= 10 && !hungerNotificationSet)
             {
-                hungerNotSetted = true;
+                hungerNotificationSet = true;
 
                 CreateNotification(LanguageManager.HUNGRY, LanguageManager.FEED_HIM, (i * _loopOptimizer));
             }
 
-            if(petClone.sick == 1 && !sicknesNotSetted)
+            if(petClone.sick == 1 && !sicknessNotificationSet)
             {
-                sicknesNotSetted = true;
+                sicknessNotificationSet = true;
 
                 CreateNotification(LanguageManager.SICK, LanguageManager.FEELS_BAD, (i * _loopOptimizer));
 
