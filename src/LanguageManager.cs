@@ -112,7 +112,7 @@ public class LanguageManager : MonoBehaviour {
     /// ten static message fields assigned at the end of SelectLanguage. Every row needs all ten
     /// entries, or the indexing below throws IndexOutOfRangeException.
     /// </summary>
-    private string[,] names = new string[,]
+    private string[,] messages = new string[,]
     {
         { "I need you to wake me up!", "I’ve been sleeping all day", "I’ve been sleeping for two days now", "Do not leave me dreaming forever", "I'm in bad mood!", "I'll eat witnesses", "I'm hungry!", "Feed me, please", "I'm sick and feel bad!", "I need you" },
         { "¡Necesito que me despiertes!", "He dormido todo el día", "He dormido dos días seguidos", "No me dejes dormido para siempre", "¡Estoy de mal humor!", "Empezaré a comer testigos", "Tengo hambre", "Dame de comer por favor", "Estoy enfermo y me siento mal", "Te necesito" },
@@ -141,10 +141,10 @@ public class LanguageManager : MonoBehaviour {
         _french = GetComponent<FRUI>();
 
         // Ejecutamos el idioma del sistema desde el menú inicial.
-        string l = Application.systemLanguage.ToString();
+        string systemLanguage = Application.systemLanguage.ToString();
         // Matches against the name of the SystemLanguage enum value. Any language other than these
         // three, including Unknown, falls through to the default branch and gets the English UI.
-        switch (l)
+        switch (systemLanguage)
         {
             // Each language branch has to assign the same set of fields. A field left out keeps
             // the value from an earlier call, or stays null on the first call.
@@ -408,16 +408,16 @@ public class LanguageManager : MonoBehaviour {
 
         // These statics are shared by every instance, so the last call to SelectLanguage decides
         // the messages for the whole game. Column 0 through 9 map to the fields in this order.
-        WAKE_ME_UP     =   names[langIndex,0];
-        SLEEP_ALL_DAY  =   names[langIndex,1];
-        SLEEP_TWO_DAYS =   names[langIndex,2];
-        NOT_DREAM_FOREVER=   names[langIndex,3];
-        BAD_MOOD =   names[langIndex,4];
-        EAT_PEOPLE =   names[langIndex,5];
-        HUNGRY=   names[langIndex,6];
-        FEED_HIM =   names[langIndex,7];
-        SICK =   names[langIndex,8];
-        FEELS_BAD = names[langIndex,9];
+        WAKE_ME_UP     =   messages[langIndex,0];
+        SLEEP_ALL_DAY  =   messages[langIndex,1];
+        SLEEP_TWO_DAYS =   messages[langIndex,2];
+        NOT_DREAM_FOREVER=   messages[langIndex,3];
+        BAD_MOOD =   messages[langIndex,4];
+        EAT_PEOPLE =   messages[langIndex,5];
+        HUNGRY=   messages[langIndex,6];
+        FEED_HIM =   messages[langIndex,7];
+        SICK =   messages[langIndex,8];
+        FEELS_BAD = messages[langIndex,9];
         
         
     }
